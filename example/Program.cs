@@ -14,7 +14,7 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		Build();
+		Build(args.Length > 0 && args[0] == "home");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -33,7 +33,7 @@ public static class Program
 	/// Builds the scene with every object inactive, sets the fields, then activates it and plays its
 	/// first frame, as loading a scene does.
 	/// </summary>
-	public static void Build()
+	public static void Build(bool home)
 	{
 		PlayerLoop.Clear();
 		scene.Clear();
@@ -44,17 +44,39 @@ public static class Program
 		GameObject uiCamera = Add("UICamera", uiRoot);
 		uiCamera.AddComponent<Camera>();
 		uiCamera.AddComponent<UICamera>();
-		GameObject hud = Add("HUD", uiRoot);
-		GameObject caption = Add("TargetCaption", hud);
+		Add("CutSceneScreen", uiRoot, "CutSceneScreen").AddComponent<CutSceneScreen>();
+		GameObject hudObject = Add("HUD", uiRoot);
+		GameObject caption = Add("TargetCaption", hudObject, "Untagged", -600, 320);
 		caption.AddComponent<UILabel>();
 		caption.AddComponent<LabelI18n>().key = "ui.hud.target";
+		var hud = hudObject.AddComponent<HUD>();
+		hud.targetTitleLabel = Add("TargetTitle", hudObject, "Untagged", -600, 290).AddComponent<UILabel>();
+		hud.targetInfoLabel = Add("TargetInfo", hudObject, "Untagged", -600, 260).AddComponent<UILabel>();
+		hud.targetDeadMark = Add("TargetDead", hudObject, "Untagged", -600, 230);
+		hud.targetDeadMark.AddComponent<UISprite>().spriteName = "dead";
+		hud.targetDeadMark.SetActive(false);
+		hud.taskLabelAnchor = Add("TaskLabelAnchor", hudObject, "Untagged", -500, -300);
+		hud.taskLabelAnchor.AddComponent<UIWidget>().SetDimensions(400, 60);
+		hud.taskIconSprite = Add("TaskIconSprite", hudObject, "Untagged", -560, -300).AddComponent<UISprite>();
+		hud.taskIconSprite.alpha = 0;
+
+		GameObject gameController = Add("GameController", null);
+		gameController.AddComponent<GameController>().missionTitle = home ? "mission.home" : "mission.kill_president";
+		gameController.GetComponent<GameController>().missionInfo = "Class 2-B";
+		if (home) gameController.AddComponent<ConditionsControllerHome>();
+		else gameController.AddComponent<ConditionsControllerKillTarget>();
+		Add("SoundController", null).AddComponent<AudioSource>();
+		scene["SoundController"].AddComponent<SoundController>();
+		Add("Grave1", null, "Grave", -4, 0, 8);
+		Add("Grave2", null, "Grave", 4, 0, 8);
 
 		GameObject mainCamera = Add("MainCamera", null, "MainCamera", 0, 3, -5);
 		mainCamera.AddComponent<Camera>();
 		mainCamera.AddComponent<PlayersCamera>();
 
 		GameObject player = Add("Player", null, "Player");
-		player.AddComponent<PlayerController>();
+		player.AddComponent<AudioSource>();
+		player.AddComponent<PlayerController>().characterSound = player.AddComponent<CharacterSound>();
 		player.AddComponent<CapsuleCollider>();
 		Add("Hearing", player).AddComponent<PlayerHearing>();
 		Add("SenpaiTrigger", player).AddComponent<PlayersSenpaiTrigger>();

@@ -2,10 +2,12 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A character of the school: says lines that nearby listeners hear, and can die.
+/// A character of the school: says lines that nearby listeners hear, dies, and its body can be hidden.
 /// </summary>
 public class NpcController : MonoBehaviour
 {
+	private bool isHidden;
+
 	public event Action<NpcController, string> OnNpcTalk;
 
 	public bool IsAlive { get; private set; } = true;
@@ -17,6 +19,18 @@ public class NpcController : MonoBehaviour
 
 	public void Die()
 	{
+		if (!IsAlive) return;
 		IsAlive = false;
+		GameController.Instance().NpcDied(this);
+	}
+
+	/// <summary>
+	/// Hides the dead body, once.
+	/// </summary>
+	public void Hide()
+	{
+		if (IsAlive || isHidden) return;
+		isHidden = true;
+		GameController.Instance().BodyHidden();
 	}
 }

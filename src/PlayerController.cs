@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's character: hears nearby talk and knows when senpai or a target is near.
+/// The player's character: its voice, hears nearby talk and knows when senpai or a target is near.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
+	public CharacterSound characterSound;
 	public bool isSenpaiNear;
 	public bool isTargetNear;
 

@@ -11,49 +11,27 @@ using System.Xml.Linq;
 
 namespace UnityEngine
 {
-	/// <summary>
-	/// Base of all the engine holds; a destroyed object compares equal to null, as in Unity.
-	/// </summary>
+	// A destroyed object compares equal to null, as in Unity.
 	public class Object
 	{
 		internal bool destroyed;
-
 		public virtual string name { get; set; }
-
 		internal virtual bool IsGone { get { return destroyed; } }
-
-		public static Object Instantiate(Object original)
-		{
-			return Prefab.Build(((Prefab)original).file);
-		}
-
-		public static void Destroy(Object obj, float t = 0f)
-		{
-			PlayerLoop.Destroy((GameObject)obj, t);
-		}
-
-		public static bool operator ==(Object a, Object b)
-		{
-			return ReferenceEquals(a, b) || (a is null || a.IsGone) && (b is null || b.IsGone);
-		}
-
+		public static Object Instantiate(Object original) { return Prefab.Build(((Prefab)original).file); }
+		public static void Destroy(Object obj, float t = 0f) { PlayerLoop.Destroy((GameObject)obj, t); }
+		public static bool operator ==(Object a, Object b) { return ReferenceEquals(a, b) || (a is null || a.IsGone) && (b is null || b.IsGone); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object other) { return base.Equals(other); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 	}
 
-	/// <summary>
-	/// A part of a game object.
-	/// </summary>
 	public class Component : Object
 	{
 		public GameObject gameObject;
-
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		internal override bool IsGone { get { return destroyed || gameObject.IsGone; } }
-
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.Tree().SelectMany(g => g.components.OfType<T>()).ToArray(); }
@@ -62,65 +40,47 @@ namespace UnityEngine
 		{
 			for (Transform t = transform; t != null; t = t.parent)
 			{
-				T found = t.GetComponent<T>();
-				if (found != null) return found;
+				if (t.GetComponent<T>() != null) return t.GetComponent<T>();
 			}
 			return default(T);
 		}
 	}
 
-	/// <summary>
-	/// A component that can be switched off.
-	/// </summary>
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
 	}
 
-	/// <summary>
-	/// A script: the loop sends it Awake, OnEnable, OnDisable, Start, LateUpdate and OnGUI, and runs its coroutines.
-	/// </summary>
+	// The loop sends a script Awake, OnEnable, OnDisable, Start, LateUpdate and OnGUI, and runs its coroutines.
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-
-		public void StartCoroutine(IEnumerator routine)
-		{
-			PlayerLoop.StartCoroutine(this, routine);
-		}
+		public void StartCoroutine(IEnumerator routine) { PlayerLoop.StartCoroutine(this, routine); }
 	}
 
-	/// <summary>
-	/// An object of the scene: a transform, components and children.
-	/// </summary>
 	public class GameObject : Object
 	{
 		internal static List<GameObject> all = new List<GameObject>();
 		internal List<Component> components = new List<Component>();
-		public Transform transform;
+		public Transform transform = new Transform();
 		public string tag = "Untagged";
+		public bool activeSelf { get; private set; }
 
 		public GameObject(string name)
 		{
 			this.name = name;
 			activeSelf = true;
-			transform = new Transform();
 			transform.gameObject = this;
 			all.Add(this);
 		}
 
-		public bool activeSelf { get; private set; }
-
-		public bool activeInHierarchy
-		{
-			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
-
-		/// <summary>
-		/// On an active object the new component wakes at once; on an inactive one it waits until the object is activated.
-		/// </summary>
+		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+		public T GetComponentInChildren<T>() { return Tree().SelectMany(g => g.components.OfType<T>()).FirstOrDefault(); }
+		internal IEnumerable<GameObject> Tree() { return new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree())); }
 
+		// On an inactive object a new component waits until the object is activated, so fields can be set first.
 		internal Component AddComponent(Type type)
 		{
 			Component component = (Component)Activator.CreateInstance(type);
@@ -130,21 +90,12 @@ namespace UnityEngine
 			return component;
 		}
 
-		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-		public T GetComponentInChildren<T>() { return Tree().SelectMany(g => g.components.OfType<T>()).FirstOrDefault(); }
-
-		internal IEnumerable<GameObject> Tree()
-		{
-			return new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree()));
-		}
-
 		public void SetActive(bool value)
 		{
 			bool was = activeInHierarchy;
 			activeSelf = value;
 			if (was == activeInHierarchy) return;
-			List<MonoBehaviour> scripts = Tree().Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-			foreach (MonoBehaviour script in scripts)
+			foreach (MonoBehaviour script in Tree().Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
 			{
 				if (value) Wake(script);
 				else if (script.enabled) PlayerLoop.Call(script, "OnDisable");
@@ -153,17 +104,11 @@ namespace UnityEngine
 
 		private static void Wake(MonoBehaviour script)
 		{
-			if (!script.awoken)
-			{
-				script.awoken = true;
-				PlayerLoop.Call(script, "Awake");
-			}
+			if (!script.awoken) PlayerLoop.Call(script, "Awake");
+			script.awoken = true;
 			if (script.enabled) PlayerLoop.Call(script, "OnEnable");
 		}
 
-		/// <summary>
-		/// Calls the named method, public or not, on every script of this object, with the value if it takes one.
-		/// </summary>
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList()) PlayerLoop.Call(script, methodName, value);
@@ -175,20 +120,14 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
-	/// <summary>
-	/// Place in the hierarchy; positions are offsets from the parent (no rotation or scale applied).
-	/// </summary>
+	// Positions are offsets from the parent; rotation and scale are not applied.
 	public class Transform : Component, IEnumerable
 	{
 		private Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
-		public Vector3 localPosition;
-		public Vector3 localScale = Vector3.one;
-		public Vector3 forward = new Vector3(0, 0, 1);
+		public Vector3 localPosition, localScale, forward = new Vector3(0, 0, 1);
 
-		/// <summary>
-		/// Setting the parent keeps the world position, as in Unity.
-		/// </summary>
+		// Setting the parent keeps the world position, as in Unity.
 		public Transform parent
 		{
 			get { return parentTransform; }
@@ -213,98 +152,47 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
-	/// <summary>
-	/// A point or direction in space.
-	/// </summary>
 	public struct Vector3
 	{
 		public float x, y, z;
-
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
-
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { return this * (1 / magnitude); } }
-
+		public Vector3 normalized { get { return this * (1 / Distance(this, zero)); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return a + b * -1; }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
-		}
+		public static float Distance(Vector3 a, Vector3 b) { return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z)); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2 { x = v.x, y = v.y }; }
+		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
 	}
 
-	/// <summary>
-	/// A point or size on the screen.
-	/// </summary>
 	public struct Vector2
 	{
 		public float x, y;
-
-		public Vector2(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
 	}
 
-	/// <summary>
-	/// A colour with alpha.
-	/// </summary>
 	public struct Color
 	{
 		public float r, g, b, a;
-
-		public Color(float r, float g, float b, float a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	}
 
-	/// <summary>
-	/// Maths helpers.
-	/// </summary>
 	public static class Mathf
 	{
 		public static int Abs(int value) { return Math.Abs(value); }
 	}
 
-	/// <summary>
-	/// The screen's size in pixels.
-	/// </summary>
 	public static class Screen
 	{
-		public static int width = 1280;
-		public static int height = 720;
+		public static int width = 1280, height = 720;
 	}
 
-	/// <summary>
-	/// A camera; its projection is a plain one: 100 pixels a unit, the camera's position at the screen's centre.
-	/// </summary>
+	// A plain projection: 100 pixels a unit, the camera's position at the screen's centre.
 	public class Camera : Behaviour
 	{
-		public static Camera main
-		{
-			get
-			{
-				GameObject found = GameObject.FindWithTag("MainCamera");
-				return found == null ? null : found.GetComponent<Camera>();
-			}
-		}
+		public static Camera main { get { GameObject found = GameObject.FindWithTag("MainCamera"); return found == null ? null : found.GetComponent<Camera>(); } }
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
@@ -313,64 +201,25 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// A collider; the scene sends OnTriggerEnter and OnTriggerExit with it.
-	/// </summary>
-	public class Collider : Component
-	{
-	}
+	public class Collider : Component { }
+	public class CapsuleCollider : Collider { public float height = 2f; }
+	public class TextAsset : Object { public string text; }
+	public class Font : Object { }
+	public class AudioClip : Object { }
 
-	/// <summary>
-	/// A capsule collider of a character.
-	/// </summary>
-	public class CapsuleCollider : Collider
-	{
-		public float height = 2f;
-	}
-
-	/// <summary>
-	/// A text file from Resources.
-	/// </summary>
-	public class TextAsset : Object
-	{
-		public string text;
-	}
-
-	/// <summary>
-	/// A font.
-	/// </summary>
-	public class Font : Object
-	{
-	}
-
-	/// <summary>
-	/// A sound.
-	/// </summary>
-	public class AudioClip : Object
-	{
-	}
-
-	/// <summary>
-	/// Plays sounds; here it logs what it plays.
-	/// </summary>
+	// Plays nothing: logs what it would play.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-
-		public void Play() { Debug.Log(name + " plays " + clip.name); }
+		public void Play() { PlayOneShot(clip); }
 		public void Stop() { Debug.Log(name + " stops playing"); }
 		public void PlayOneShot(AudioClip clip) { Debug.Log(name + " plays " + clip.name); }
 	}
 
-	/// <summary>
-	/// Loads files from the Resources folder beside the program.
-	/// </summary>
+	// Files under Resources/ beside the program: a .prefab file gives a prefab, any other a TextAsset. No sound
+	// ships with the game, so a clip is a blank placeholder named after its path.
 	public static class Resources
 	{
-		/// <summary>
-		/// A .prefab file gives a prefab, any other file a TextAsset; no sound ships with the game, so a clip is a
-		/// blank placeholder named after its path.
-		/// </summary>
 		public static Object Load(string path, Type systemTypeInstance = null)
 		{
 			if (systemTypeInstance == typeof(AudioClip)) return new AudioClip { name = path };
@@ -382,44 +231,29 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// Writes to the console.
-	/// </summary>
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 	}
 
-	/// <summary>
-	/// Makes a coroutine wait.
-	/// </summary>
 	public class WaitForSeconds
 	{
 		internal float seconds;
-
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	/// <summary>
-	/// Game time in seconds.
-	/// </summary>
 	public static class Time
 	{
 		public static float time { get; internal set; }
 	}
 
-	/// <summary>
-	/// Where the game saves its files.
-	/// </summary>
 	public static class Application
 	{
 		public static string persistentDataPath = Directory.GetCurrentDirectory();
 	}
 
-	/// <summary>
-	/// A prefab file: nested GameObject elements holding one element a component, named by its type, whose
-	/// attributes set its public fields; a field of a component type names an object of the same prefab.
-	/// </summary>
+	// A prefab file: nested <GameObject name="" tag="" active=""> elements holding one element a component,
+	// named by its type, whose attributes set its fields; a field of a component type names an object of the file.
 	internal class Prefab : Object
 	{
 		internal string file;
@@ -436,8 +270,7 @@ namespace UnityEngine
 				string value = field.Value.Value;
 				info.SetValue(field.Key, type == typeof(GameObject) ? objects[value]
 					: typeof(Component).IsAssignableFrom(type) ? objects[value].components.First(type.IsInstanceOfType)
-					: type.IsEnum ? Enum.Parse(type, value)
-					: Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
+					: type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
 			}
 			root.SetActive(true);
 			return root;
@@ -452,39 +285,26 @@ namespace UnityEngine
 			else gameObject.transform.parent = parent.transform;
 			foreach (XElement child in element.Elements())
 			{
-				if (child.Name == "GameObject")
+				if (child.Name == "GameObject") Build(child, gameObject, objects, fields);
+				else
 				{
-					Build(child, gameObject, objects, fields);
-					continue;
+					Component component = gameObject.AddComponent(typeof(Prefab).Assembly.GetTypes().First(t => t.Name == child.Name.LocalName));
+					fields.AddRange(child.Attributes().Select(a => new KeyValuePair<Component, XAttribute>(component, a)));
 				}
-				Component component = gameObject.AddComponent(typeof(Prefab).Assembly.GetTypes().First(t => t.Name == child.Name.LocalName));
-				fields.AddRange(child.Attributes().Select(a => new KeyValuePair<Component, XAttribute>(component, a)));
 			}
 			if ((string)element.Attribute("active") == "false") gameObject.SetActive(false);
 			return gameObject;
 		}
 	}
 
-	/// <summary>
-	/// Stands in for Unity's player loop: Run advances the game in frames of a tenth of a second.
-	/// </summary>
+	// Stands in for Unity's player loop: Run advances the game in frames of a tenth of a second.
 	public static class PlayerLoop
 	{
 		private const float frame = 0.1f;
+		private static List<Tuple<MonoBehaviour, IEnumerator, float[]>> routines = new List<Tuple<MonoBehaviour, IEnumerator, float[]>>();
+		private static List<Tuple<GameObject, float>> doomed = new List<Tuple<GameObject, float>>();
 
-		private class Routine
-		{
-			public MonoBehaviour owner;
-			public IEnumerator body;
-			public float until;
-		}
-
-		private static List<Routine> routines = new List<Routine>();
-		private static List<KeyValuePair<GameObject, float>> doomed = new List<KeyValuePair<GameObject, float>>();
-
-		/// <summary>
-		/// Drops the whole scene, as loading a new one does.
-		/// </summary>
+		// Drops the whole scene, as loading a new one does.
 		public static void Clear()
 		{
 			foreach (GameObject gameObject in GameObject.all) gameObject.destroyed = true;
@@ -493,9 +313,7 @@ namespace UnityEngine
 			doomed.Clear();
 		}
 
-		/// <summary>
-		/// Each frame: Start for new scripts, coroutines that are due, LateUpdate, OnGUI, then delayed destroys.
-		/// </summary>
+		// Each frame: Start for new scripts, the coroutines that are due, LateUpdate, OnGUI, then delayed destroys.
 		public static void Run(float seconds)
 		{
 			for (int n = (int)Math.Round(seconds / frame); n > 0; n--)
@@ -506,58 +324,45 @@ namespace UnityEngine
 					script.started = true;
 					Call(script, "Start");
 				}
-				foreach (Routine routine in routines.ToList())
-				{
-					if (routine.owner.IsGone) routines.Remove(routine);
-					else if (Due(routine.until)) Step(routine);
-				}
+				routines.RemoveAll(r => r.Item1.IsGone);
+				foreach (var routine in routines.Where(r => Due(r.Item3[0])).ToList()) Step(routine);
 				foreach (MonoBehaviour script in Scripts()) Call(script, "LateUpdate");
 				foreach (MonoBehaviour script in Scripts()) Call(script, "OnGUI");
-				foreach (var pair in doomed.Where(d => Due(d.Value)).ToList())
+				foreach (var pair in doomed.Where(d => Due(d.Item2)).ToList())
 				{
 					doomed.Remove(pair);
-					Destroy(pair.Key, 0);
+					Destroy(pair.Item1, 0);
 				}
 			}
 		}
 
 		private static bool Due(float time) { return Time.time >= time - frame / 100; }
-
-		private static List<MonoBehaviour> Scripts()
-		{
-			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList();
-		}
+		private static List<MonoBehaviour> Scripts() { return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList(); }
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
 		{
-			var routine = new Routine { owner = owner, body = body };
+			var routine = Tuple.Create(owner, body, new float[1]);
 			routines.Add(routine);
 			Step(routine);
 		}
 
-		private static void Step(Routine routine)
+		// Runs a coroutine to its next yield: a WaitForSeconds, or null for the next frame.
+		private static void Step(Tuple<MonoBehaviour, IEnumerator, float[]> routine)
 		{
-			if (!routine.body.MoveNext())
-			{
-				routines.Remove(routine);
-				return;
-			}
-			var wait = routine.body.Current as WaitForSeconds;
-			routine.until = Time.time + (wait == null ? frame / 2 : wait.seconds);
+			if (!routine.Item2.MoveNext()) routines.Remove(routine);
+			var wait = routine.Item2.Current as WaitForSeconds;
+			routine.Item3[0] = Time.time + (wait == null ? frame / 2 : wait.seconds);
 		}
 
 		internal static void Destroy(GameObject gameObject, float delay)
 		{
 			if (delay > 0)
 			{
-				doomed.Add(new KeyValuePair<GameObject, float>(gameObject, Time.time + delay));
+				doomed.Add(Tuple.Create(gameObject, Time.time + delay));
 				return;
 			}
-			foreach (GameObject part in gameObject.Tree().ToList())
-			{
-				part.destroyed = true;
-				GameObject.all.Remove(part);
-			}
+			foreach (GameObject part in gameObject.Tree()) part.destroyed = true;
+			GameObject.all.RemoveAll(g => g.destroyed);
 			gameObject.transform.parent = null;
 		}
 

@@ -23,7 +23,7 @@ public class PlayerTests
 
 	public PlayerTests()
 	{
-		Program.Build();
+		Program.Build(false);
 	}
 
 	[Fact]
