@@ -41,59 +41,97 @@ public static class Program
 
 		GameObject uiRoot = Add("UIRoot", null);
 		uiRoot.AddComponent<UIRoot>();
-		GameObject uiCamera = Add("UICamera", uiRoot);
-		uiCamera.AddComponent<Camera>();
-		uiCamera.AddComponent<UICamera>();
-		Add("CutSceneScreen", uiRoot, "CutSceneScreen").AddComponent<CutSceneScreen>();
-		GameObject hudObject = Add("HUD", uiRoot);
-		GameObject caption = Add("TargetCaption", hudObject, "Untagged", -600, 320);
-		caption.AddComponent<UILabel>();
-		caption.AddComponent<LabelI18n>().key = "ui.hud.target";
-		var hud = hudObject.AddComponent<HUD>();
-		hud.targetTitleLabel = Add("TargetTitle", hudObject, "Untagged", -600, 290).AddComponent<UILabel>();
-		hud.targetInfoLabel = Add("TargetInfo", hudObject, "Untagged", -600, 260).AddComponent<UILabel>();
-		hud.targetDeadMark = Add("TargetDead", hudObject, "Untagged", -600, 230);
-		hud.targetDeadMark.AddComponent<UISprite>().spriteName = "dead";
+		Add<Camera>("UICamera", uiRoot).gameObject.AddComponent<UICamera>();
+		Add<CutSceneScreen>("CutSceneScreen", uiRoot).gameObject.tag = "CutSceneScreen";
+		var hud = Add<HUD>("HUD", uiRoot);
+		Add<LabelI18n>("TargetCaption", hud.gameObject, -600, 320).key = "ui.hud.target";
+		scene["TargetCaption"].AddComponent<UILabel>();
+		hud.targetTitleLabel = Add<UILabel>("TargetTitle", hud.gameObject, -600, 290);
+		hud.targetInfoLabel = Add<UILabel>("TargetInfo", hud.gameObject, -600, 260);
+		hud.targetDeadMark = Add<UISprite>("TargetDead", hud.gameObject, -600, 230).gameObject;
+		hud.targetDeadMark.GetComponent<UISprite>().spriteName = "dead";
 		hud.targetDeadMark.SetActive(false);
-		hud.taskLabelAnchor = Add("TaskLabelAnchor", hudObject, "Untagged", -500, -300);
-		hud.taskLabelAnchor.AddComponent<UIWidget>().SetDimensions(400, 60);
-		hud.taskIconSprite = Add("TaskIconSprite", hudObject, "Untagged", -560, -300).AddComponent<UISprite>();
+		hud.taskLabelAnchor = Add<UIWidget>("TaskLabelAnchor", hud.gameObject, -500, -300).gameObject;
+		hud.taskLabelAnchor.GetComponent<UIWidget>().SetDimensions(400, 60);
+		hud.taskIconSprite = Add<UISprite>("TaskIconSprite", hud.gameObject, -560, -300);
 		hud.taskIconSprite.alpha = 0;
+		AddShop(uiRoot);
 
-		GameObject gameController = Add("GameController", null);
-		gameController.AddComponent<GameController>().missionTitle = home ? "mission.home" : "mission.kill_president";
-		gameController.GetComponent<GameController>().missionInfo = "Class 2-B";
-		if (home) gameController.AddComponent<ConditionsControllerHome>();
-		else gameController.AddComponent<ConditionsControllerKillTarget>();
-		Add("SoundController", null).AddComponent<AudioSource>();
-		scene["SoundController"].AddComponent<SoundController>();
-		Add("Grave1", null, "Grave", -4, 0, 8);
-		Add("Grave2", null, "Grave", 4, 0, 8);
+		var gameController = Add<GameController>("GameController", null);
+		gameController.missionTitle = home ? "mission.home" : "mission.kill_president";
+		gameController.missionInfo = "Class 2-B";
+		if (home) gameController.gameObject.AddComponent<ConditionsControllerHome>();
+		else gameController.gameObject.AddComponent<ConditionsControllerKillTarget>();
+		Add<AudioSource>("SoundController", null).gameObject.AddComponent<SoundController>();
+		Add("Grave1", null, -4, 0, 8).tag = "Grave";
+		Add("Grave2", null, 4, 0, 8).tag = "Grave";
 
-		GameObject mainCamera = Add("MainCamera", null, "MainCamera", 0, 3, -5);
-		mainCamera.AddComponent<Camera>();
-		mainCamera.AddComponent<PlayersCamera>();
+		var mainCamera = Add<Camera>("MainCamera", null, 0, 3, -5);
+		mainCamera.tag = "MainCamera";
+		mainCamera.gameObject.AddComponent<PlayersCamera>();
 
-		GameObject player = Add("Player", null, "Player");
-		player.AddComponent<AudioSource>();
-		player.AddComponent<PlayerController>().characterSound = player.AddComponent<CharacterSound>();
-		player.AddComponent<CapsuleCollider>();
-		Add("Hearing", player).AddComponent<PlayerHearing>();
-		Add("SenpaiTrigger", player).AddComponent<PlayersSenpaiTrigger>();
+		var player = Add<PlayerController>("Player", null);
+		player.tag = "Player";
+		player.characterSound = player.gameObject.AddComponent<CharacterSound>();
+		player.gameObject.AddComponent<AudioSource>();
+		player.gameObject.AddComponent<CapsuleCollider>();
+		Add<PlayerHearing>("Hearing", player.gameObject);
+		Add<PlayersSenpaiTrigger>("SenpaiTrigger", player.gameObject);
+		player.appearances = new CharacterAppearance[2];
+		for (int i = 0; i < 2; i++)
+		{
+			CharacterAppearance model = player.appearances[i] = Add<CharacterAppearance>("Uniform" + i, player.gameObject);
+			model.hair = Variants("Hair", model.gameObject);
+			model.legs = Variants("Legs", model.gameObject);
+			model.faceAccessories = Variants("Glasses", model.gameObject);
+			model.headAccessories = Variants("Bow", model.gameObject);
+			model.gameObject.SetActive(i == 0);
+		}
 
-		AddCharacter("NPC", "NPC", 3, 2);
-		AddCharacter("Teacher", "Teacher", -3, 2);
-		AddCharacter("Senpai", "Senpai", 0, 6);
-		AddCharacter("Target", "Target", 2, 4);
+		AddCharacter("NPC", 3, 2);
+		AddCharacter("Teacher", -3, 2);
+		AddCharacter("Senpai", 0, 6);
+		AddCharacter("Target", 2, 4);
 
 		foreach (GameObject root in roots) root.SetActive(true);
 		PlayerLoop.Run(0.1f);
 	}
 
-	private static GameObject Add(string name, GameObject parent, string tag = "Untagged", float x = 0, float y = 0, float z = 0)
+	/// <summary>
+	/// The shop, inactive until shown, with the buy button wired to OnBuy, and the dialog's ScreenController.
+	/// </summary>
+	private static void AddShop(GameObject uiRoot)
+	{
+		var shop = Add<ShopScreen>("ShopScreen", uiRoot);
+		shop.shopBackground = Add("ShopBackground", uiRoot);
+		shop.shopBackground.SetActive(false);
+		shop.shopTableContainer = Add<UIWidget>("ShopTable", shop.gameObject);
+		Add<UIWidget>("BgTableCollider", shop.shopTableContainer.gameObject);
+		shop.descriptionLabel = Add<UILabel>("Description", shop.gameObject, 0, -450);
+		shop.buyButton = Add<UIButton>("BuyButton", shop.gameObject, 400, -450);
+		shop.buyButton.onClick = shop.OnBuy;
+		GameObject buy = shop.buyButton.gameObject;
+		shop.buyButtonTitleLabel = Add<UILabel>("BuyTitle", buy);
+		shop.buyButtonTitleCenterLabel = Add<UILabel>("BuyTitleCenter", buy);
+		shop.buyButtonPriceLabel = Add<UILabel>("BuyPrice", buy);
+		shop.buyButtonRealMoneyIcon = Add<UISprite>("BuyRealMoneyIcon", buy);
+		shop.buyButtonRealMoneyIcon.spriteName = "realmoney";
+		shop.buyButtonVirtualMoneyIcon = Add<UISprite>("BuyCoinIcon", buy);
+		shop.buyButtonVirtualMoneyIcon.spriteName = "coin";
+		shop.gameObject.SetActive(false);
+
+		DialogScreen dialog = Add<ScreenController>("ScreenController", uiRoot).dialogScreen = Add<DialogScreen>("DialogScreen", scene["ScreenController"]);
+		dialog.textLabel = Add<UILabel>("DialogText", dialog.gameObject);
+		dialog.okButton = Add<UIButton>("OkButton", dialog.gameObject);
+		dialog.okButton.gameObject.AddComponent<UILabel>();
+		dialog.cancelButton = Add<UIButton>("CancelButton", dialog.gameObject);
+		dialog.cancelButton.gameObject.AddComponent<UILabel>();
+		dialog.gameObject.SetActive(false);
+	}
+
+	private static GameObject Add(string name, GameObject parent, float x = 0, float y = 0, float z = 0)
 	{
 		var gameObject = new GameObject(name);
-		gameObject.tag = tag;
 		if (parent == null)
 		{
 			gameObject.SetActive(false);
@@ -105,12 +143,26 @@ public static class Program
 		return gameObject;
 	}
 
-	private static GameObject AddCharacter(string name, string tag, float x, float z)
+	private static T Add<T>(string name, GameObject parent, float x = 0, float y = 0, float z = 0) where T : Component
 	{
-		GameObject character = Add(name, null, tag, x, 0, z);
-		character.AddComponent<NpcController>();
-		character.AddComponent<CapsuleCollider>().height = 1.8f;
-		return character;
+		return Add(name, parent, x, y, z).AddComponent<T>();
+	}
+
+	/// <summary>
+	/// Two variants of a wearable slot; the first is shown.
+	/// </summary>
+	private static GameObject[] Variants(string slot, GameObject model)
+	{
+		GameObject[] variants = { Add(slot + "0", model), Add(slot + "1", model) };
+		variants[1].SetActive(false);
+		return variants;
+	}
+
+	private static void AddCharacter(string name, float x, float z)
+	{
+		var character = Add<NpcController>(name, null, x, 0, z);
+		character.tag = name;
+		character.gameObject.AddComponent<CapsuleCollider>().height = 1.8f;
 	}
 
 	/// <summary>
@@ -140,7 +192,7 @@ public static class Program
 			Look(Named(word[1]).transform, "");
 			break;
 		default:
-			Console.WriteLine("commands: wait S | send OBJECT MESSAGE [ARG] | move OBJECT X Y Z | show NAME | hide NAME | look NAME");
+			Console.WriteLine("commands: wait, send, move, show, hide, look");
 			break;
 		}
 	}

@@ -1,11 +1,17 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's character: its voice, hears nearby talk and knows when senpai or a target is near.
+/// The player's character: its voice, weapons and models; hears nearby talk and knows when senpai or a
+/// target is near.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
 	public CharacterSound characterSound;
+	public List<Weapon.WeaponType> inventory = new List<Weapon.WeaponType>();
+	public Weapon.WeaponType weaponInHand;
+	public CharacterAppearance[] appearances;
+	public int appearanceIndex;
 	public bool isSenpaiNear;
 	public bool isTargetNear;
 
@@ -24,5 +30,30 @@ public class PlayerController : MonoBehaviour
 	{
 		isTargetNear = value;
 		Debug.Log("Player: target near " + value);
+	}
+
+	public CharacterAppearance CurrentAppearance
+	{
+		get { return appearances[appearanceIndex]; }
+	}
+
+	/// <summary>
+	/// Takes a weapon of the inventory in hand.
+	/// </summary>
+	public void EquipWeapon(Weapon.WeaponType type, int ammo)
+	{
+		if (!inventory.Contains(type)) return;
+		weaponInHand = type;
+		Debug.Log("Player holds " + type);
+	}
+
+	/// <summary>
+	/// Shows the character model of the uniform and hides the current one.
+	/// </summary>
+	public void SetAppearance(int uniform)
+	{
+		CurrentAppearance.gameObject.SetActive(false);
+		appearanceIndex = uniform;
+		CurrentAppearance.gameObject.SetActive(true);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the music of the game's mood through its AudioSource.
+/// Plays the music of the game's mood and the button clicks through its AudioSource.
 /// </summary>
 public class SoundController : MonoBehaviour
 {
@@ -30,5 +30,10 @@ public class SoundController : MonoBehaviour
 	public void Stop()
 	{
 		music.Stop();
+	}
+
+	public static void PlayButtonClick()
+	{
+		Instance.music.PlayOneShot((AudioClip)Resources.Load("Sounds/buttonClick", typeof(AudioClip)));
 	}
 }

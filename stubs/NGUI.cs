@@ -7,7 +7,7 @@ public class UIWidget : MonoBehaviour
 {
 	public int width = 100, height = 100;
 	public float alpha = 1f;
-	public Color color = new Color(1, 1, 1, 1);
+	public Color color;
 	public Vector2 localSize { get { return new Vector2 { x = width, y = height }; } }
 	public void SetDimensions(int w, int h) { width = w; height = h; }
 }
@@ -26,12 +26,12 @@ public class UIRoot : MonoBehaviour { public int minimumHeight = 720; }
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
+	public enum Alignment { Automatic, Left }
 }
 
 public class UIButtonColor : MonoBehaviour
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Disabled }
 	public State state;
 	public void SetState(State state, bool instant) { this.state = state; }
 }
@@ -64,7 +64,7 @@ public class TweenAlpha : UITweener
 
 public class TweenColor : UITweener
 {
-	public Color to = new Color(1, 1, 1, 1);
+	public Color to;
 	public override void PlayForward() { GetComponent<UIWidget>().color = to; }
 }
 

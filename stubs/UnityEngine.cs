@@ -21,29 +21,20 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t = 0f) { PlayerLoop.Destroy((GameObject)obj, t); }
 		public static bool operator ==(Object a, Object b) { return ReferenceEquals(a, b) || (a is null || a.IsGone) && (b is null || b.IsGone); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object other) { return base.Equals(other); }
-		public override int GetHashCode() { return base.GetHashCode(); }
 	}
 
 	public class Component : Object
 	{
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
+		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		internal override bool IsGone { get { return destroyed || gameObject.IsGone; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.Tree().SelectMany(g => g.components.OfType<T>()).ToArray(); }
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				if (t.GetComponent<T>() != null) return t.GetComponent<T>();
-			}
-			return default(T);
-		}
+		public T GetComponentInParent<T>() { return GetComponent<T>() != null || transform.parent == null ? GetComponent<T>() : transform.parent.GetComponentInParent<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -78,7 +69,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public T GetComponentInChildren<T>() { return Tree().SelectMany(g => g.components.OfType<T>()).FirstOrDefault(); }
-		internal IEnumerable<GameObject> Tree() { return new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree())); }
+		internal IEnumerable<GameObject> Tree(bool activeOnly = false) { return new[] { this }.Concat(transform.children.Where(c => !activeOnly || c.gameObject.activeSelf).SelectMany(c => c.gameObject.Tree(activeOnly))); }
 
 		// On an inactive object a new component waits until the object is activated, so fields can be set first.
 		internal Component AddComponent(Type type)
@@ -95,7 +86,7 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			activeSelf = value;
 			if (was == activeInHierarchy) return;
-			foreach (MonoBehaviour script in Tree().Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+			foreach (MonoBehaviour script in Tree(true).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
 			{
 				if (value) Wake(script);
 				else if (script.enabled) PlayerLoop.Call(script, "OnDisable");
@@ -109,9 +100,10 @@ namespace UnityEngine
 			if (script.enabled) PlayerLoop.Call(script, "OnEnable");
 		}
 
+		// Like Unity's, it reaches no inactive object.
 		public void SendMessage(string methodName, object value = null)
 		{
-			foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList()) PlayerLoop.Call(script, methodName, value);
+			if (activeInHierarchy) foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList()) PlayerLoop.Call(script, methodName, value);
 		}
 
 		public static GameObject Find(string name) { return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
@@ -163,7 +155,7 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return a + b * -1; }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static float Distance(Vector3 a, Vector3 b) { return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z)); }
+		public static float Distance(Vector3 a, Vector3 b) { Vector3 d = a - b; return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2 { x = v.x, y = v.y }; }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
 	}
@@ -192,7 +184,7 @@ namespace UnityEngine
 	// A plain projection: 100 pixels a unit, the camera's position at the screen's centre.
 	public class Camera : Behaviour
 	{
-		public static Camera main { get { GameObject found = GameObject.FindWithTag("MainCamera"); return found == null ? null : found.GetComponent<Camera>(); } }
+		public static Camera main { get { return GameObject.FindWithTag("MainCamera").GetComponent<Camera>(); } }
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
@@ -226,8 +218,7 @@ namespace UnityEngine
 			string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 			if (file == null) return null;
-			if (file.EndsWith(".prefab")) return new Prefab { file = file, name = path };
-			return new TextAsset { text = File.ReadAllText(file), name = path };
+			return file.EndsWith(".prefab") ? new Prefab { file = file } : new TextAsset { text = File.ReadAllText(file) };
 		}
 	}
 
@@ -252,7 +243,7 @@ namespace UnityEngine
 		public static string persistentDataPath = Directory.GetCurrentDirectory();
 	}
 
-	// A prefab file: nested <GameObject name="" tag="" active=""> elements holding one element a component,
+	// A prefab file: nested <GameObject name="" active=""> elements holding one element a component,
 	// named by its type, whose attributes set its fields; a field of a component type names an object of the file.
 	internal class Prefab : Object
 	{
@@ -270,7 +261,7 @@ namespace UnityEngine
 				string value = field.Value.Value;
 				info.SetValue(field.Key, type == typeof(GameObject) ? objects[value]
 					: typeof(Component).IsAssignableFrom(type) ? objects[value].components.First(type.IsInstanceOfType)
-					: type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
+					: Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
 			}
 			root.SetActive(true);
 			return root;
@@ -279,7 +270,6 @@ namespace UnityEngine
 		private static GameObject Build(XElement element, GameObject parent, Dictionary<string, GameObject> objects, List<KeyValuePair<Component, XAttribute>> fields)
 		{
 			var gameObject = new GameObject((string)element.Attribute("name"));
-			gameObject.tag = (string)element.Attribute("tag") ?? gameObject.tag;
 			objects[gameObject.name] = gameObject;
 			if (parent == null) gameObject.SetActive(false);
 			else gameObject.transform.parent = parent.transform;
@@ -307,7 +297,6 @@ namespace UnityEngine
 		// Drops the whole scene, as loading a new one does.
 		public static void Clear()
 		{
-			foreach (GameObject gameObject in GameObject.all) gameObject.destroyed = true;
 			GameObject.all.Clear();
 			routines.Clear();
 			doomed.Clear();

@@ -1,19 +1,15 @@
 using UnityEngine;
 using Xunit;
+using static PlayerTests;
 
 /// <summary>
 /// Jobs 1-5 and 10 through the example's scene: the home and kill-target missions, the HUD and the task bubble.
 /// </summary>
 public class MissionTests
 {
-	private static string Play(params string[] commands)
+	public MissionTests()
 	{
-		return PlayerTests.Play(commands);
-	}
-
-	private static int Count(string log, string part)
-	{
-		return log.Split(part).Length - 1;
+		Program.Build(false);
 	}
 
 	[Fact]
@@ -28,7 +24,6 @@ public class MissionTests
 	[Fact]
 	public void KillLevelStartsWithTaskAndMusicOnCutSceneClose()
 	{
-		Program.Build(false);
 		string log = Play("wait 1.5", "look HUD");
 		Assert.Contains("TaskLabel (0, -100, 0) \"Kill the class president\"", log);
 		Assert.Contains("Player plays Sounds/Phrases/mission.kill_president_0", log);
@@ -40,7 +35,6 @@ public class MissionTests
 	[Fact]
 	public void KilledTargetIsMarkedThenBodyHiddenLeadsToConfess()
 	{
-		Program.Build(false);
 		string log = Play("wait 1.5", "send Target Die", "look TargetDead", "wait 2", "look HUD");
 		Assert.Contains("TargetDead (-600, 230, 0) [dead]", log);
 		Assert.Contains("\"Hide the body\"", log);
@@ -59,7 +53,6 @@ public class MissionTests
 	[Fact]
 	public void TargetCountMustBeReachedExactly()
 	{
-		Program.Build(false);
 		GameObject.Find("NPC").tag = "Target";
 		GameObject.Find("GameController").GetComponent<ConditionsControllerKillTarget>().targetsCount = 2;
 		Assert.Equal("", Play("send Target Die", "look TargetDead").Replace("SoundController plays Sounds/gameplayBadTheme", "").Trim());
@@ -69,7 +62,6 @@ public class MissionTests
 	[Fact]
 	public void InnocentDeathIsGameOverOnceAndNoMorePrompts()
 	{
-		Program.Build(false);
 		string log = Play("wait 1.5", "send NPC Die", "send Teacher Die", "wait 2", "send Target Die", "send NPC Hide", "send Teacher Hide", "send Target Hide", "wait 3", "look HUD");
 		Assert.Equal(1, Count(log, "game_over_killed_innocent_0"));
 		Assert.Equal(1, Count(log, "TaskIcon (0, -100, 0) [hendcuffs1]"));
@@ -80,7 +72,6 @@ public class MissionTests
 	[Fact]
 	public void TaskBubbleFollowsThenItsTextMovesToTaskLabel()
 	{
-		Program.Build(false);
 		string log = Play("wait 1.5", "move Player 1 0 0", "wait 0.1", "look TaskBubble", "wait 5", "look HUD");
 		Assert.Contains("TaskBubble (100, -100, 0)", log);
 		Assert.Equal(1, Count(log, "TaskBubble"));

@@ -11,7 +11,7 @@ using Xunit;
 public class PlayerTests
 {
 	/// <summary>
-	/// Builds the scene and runs the commands, giving what the game logged.
+	/// Runs the example's commands, giving what the game logged.
 	/// </summary>
 	public static string Play(params string[] commands)
 	{
@@ -19,6 +19,11 @@ public class PlayerTests
 		Console.SetOut(log);
 		foreach (string command in commands) Program.Run(command);
 		return log.ToString();
+	}
+
+	public static int Count(string log, string part)
+	{
+		return log.Split(part).Length - 1;
 	}
 
 	public PlayerTests()
