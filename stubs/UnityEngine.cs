@@ -338,7 +338,11 @@ namespace UnityEngine
 		// Runs a coroutine to its next yield: a WaitForSeconds, or null for the next frame.
 		private static void Step(Tuple<MonoBehaviour, IEnumerator, float[]> routine)
 		{
-			if (!routine.Item2.MoveNext()) routines.Remove(routine);
+			if (!routine.Item2.MoveNext())
+			{
+				routines.Remove(routine);
+				return;
+			}
 			var wait = routine.Item2.Current as WaitForSeconds;
 			routine.Item3[0] = Time.time + (wait == null ? frame / 2 : wait.seconds);
 		}
