@@ -24,9 +24,6 @@ public class NpcController : MonoBehaviour
 		GameController.Instance().NpcDied(this);
 	}
 
-	/// <summary>
-	/// Hides the dead body, once.
-	/// </summary>
 	public void Hide()
 	{
 		if (IsAlive || isHidden) return;

@@ -37,9 +37,6 @@ public class PlayerController : MonoBehaviour
 		get { return appearances[appearanceIndex]; }
 	}
 
-	/// <summary>
-	/// Takes a weapon of the inventory in hand.
-	/// </summary>
 	public void EquipWeapon(Weapon.WeaponType type, int ammo)
 	{
 		if (!inventory.Contains(type)) return;
@@ -47,9 +44,6 @@ public class PlayerController : MonoBehaviour
 		Debug.Log("Player holds " + type);
 	}
 
-	/// <summary>
-	/// Shows the character model of the uniform and hides the current one.
-	/// </summary>
 	public void SetAppearance(int uniform)
 	{
 		CurrentAppearance.gameObject.SetActive(false);

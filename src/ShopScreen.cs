@@ -144,6 +144,17 @@ public class ShopScreen : MonoBehaviour
 	{
 		player.SetAppearance(Account.PlayerAppearance.uniform);
 		player.CurrentAppearance.ApplyAppearance(Account.PlayerAppearance);
+		foreach (ShopItemData shopItemData in shopMeta.shopItemData)
+		{
+			if (shopItemData.itemType == ShopItemData.ItemType.weapon && !Account.OwnedShopItems.Contains(shopItemData.id))
+			{
+				player.inventory.Remove((Weapon.WeaponType)int.Parse(shopItemData.path));
+			}
+		}
+		if (!player.inventory.Contains(player.weaponInHand))
+		{
+			player.EquipWeapon(Weapon.WeaponType.empty, -1);
+		}
 		
 		shopBackground.SetActive (false);
 	}

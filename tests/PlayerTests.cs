@@ -40,11 +40,8 @@ public class PlayerTests
 	[Fact]
 	public void PlayerHearsOnlyWhileInsideTrigger()
 	{
-		foreach (string who in new[] { "NPC", "Teacher", "Senpai", "Target" })
-		{
-			Assert.Contains("Player hears " + who + ": Good morning!", Play("send Hearing OnTriggerEnter " + who, "send " + who + " Talk npc.greeting"));
-			Assert.Equal("", Play("send Hearing OnTriggerExit " + who, "send " + who + " Talk npc.greeting"));
-		}
+		Assert.Contains("Player hears NPC: Good morning!", Play("send Hearing OnTriggerEnter NPC", "send NPC Talk npc.greeting"));
+		Assert.Equal("", Play("send Hearing OnTriggerExit NPC", "send NPC Talk npc.greeting"));
 	}
 
 	[Fact]

@@ -49,6 +49,7 @@ public class ShopTests
 		Assert.Contains("Description (0, -450, 0) \"Square glasses\"", log);
 		Assert.Contains("BuyCoinIcon (400, -450, 0) [coin]", log);
 		Assert.EndsWith("Player holds knife", log.Trim());
+		Assert.EndsWith("Player holds empty", Play("hide ShopScreen").Trim());
 	}
 
 	[Fact]
@@ -82,8 +83,9 @@ public class ShopTests
 	[Fact]
 	public void ClosingRestoresSavedAppearanceAndReopeningReappliesPreview()
 	{
-		Play("show ShopScreen", "send uniform1 OnClick");
+		Play("show ShopScreen", "send knife OnClick", "send uniform1 OnClick");
 		Assert.Contains("Uniform0", Play("hide ShopScreen", "look Player"));
+		Assert.DoesNotContain(Weapon.WeaponType.knife, GameObject.Find("Player").GetComponent<PlayerController>().inventory);
 		string log = Play("show ShopScreen", "wait 0.2", "look Player", "look ShopTable");
 		Assert.Contains("Uniform1", log);
 		Assert.Equal(7, Count(log, "ShopLine"));
