@@ -17,9 +17,8 @@ public class PlayerHearing : MonoBehaviour
 	{
 		if (other.tag == "NPC" || other.tag == "Teacher" || other.tag == "Senpai" || other.tag == "Target")
 		{
-			var ns = other.GetComponent<NpcController>();
 			// Each enter adds one subscription, balanced by the removal on exit.
-			ns.OnNpcTalk += player.HearedTalk;
+			other.GetComponent<NpcController>().OnNpcTalk += player.HearedTalk;
 		}
 	}
 	

@@ -55,8 +55,7 @@ public class ShopScreen : MonoBehaviour
 			TextAsset shopMetaXml = (TextAsset)Resources.Load("Shop/ShopData", typeof(TextAsset));
 			StringReader stringReader = new StringReader (shopMetaXml.text);
 			XmlSerializer serializer = new XmlSerializer(typeof(ShopMeta));
-			object obj = serializer.Deserialize(stringReader);
-			shopMeta = (ShopMeta)obj;
+			shopMeta = (ShopMeta)serializer.Deserialize(stringReader);
 		}
 	}
 
