@@ -21,7 +21,7 @@ public class PlayersCamera : MonoBehaviour
 	
 	void LateUpdate()
 	{
-        float distanceToPlayer = Vector3.Distance(cachedTransform.position, player.transform.position);
+        float distanceToPlayer = Vector3.Distance(cachedTransform.position, player.position);
 
 		cachedTransform.LookAt (player.position + Vector3.up * 1.6f);
 	}
